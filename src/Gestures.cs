@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members; it exists only as a component type.
+/// </summary>
+public class Gestures : MonoBehaviour 
+{
+
+}
