@@ -168,6 +168,7 @@ public class ActionsStarter {
 		else {
 			
 			currentAction = -1;
+			nextAction = 0;
 			waitForNextAction = true;
 			nextActionDelay = actions[0].Delay;
 			

@@ -224,10 +224,10 @@ public class Trigger : MonoBehaviour, IPause, IItemsOwner<Action> {
 		else if(collider is BoxCollider) {
 			Transform t = transform;
 			Player p = GameManager.Player;
-			Vector3 size = Vector3.Scale((collider as BoxCollider).size, t.localScale);
+			Vector3 size = Vector3.Scale((collider as BoxCollider).size, t.localScale)*0.5f;
 			Vector3 v = t.position-p.Position;
 			// Height is not tested. Only the offsets along the trigger's forward and right axes
-			// are compared with the scaled size.
+			// are compared with the scaled half size.
 			if(Mathf.Abs(Vector3.Dot(t.forward,v))<size.z && Mathf.Abs(Vector3.Dot(t.right,v))<size.x) {
 				OnTriggerEnter(p.CharacterController);
 			}

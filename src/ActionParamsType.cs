@@ -1,0 +1,6 @@
+public enum ActionParamsType {
+	ActivatePlayer,
+	CameraPosition,
+	ActivateObject,
+	ActivateBoss
+}

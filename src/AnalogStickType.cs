@@ -1,0 +1,1 @@
+public enum AnalogStickType { MoveStick, FireStick }

@@ -1,0 +1,5 @@
+public enum AudioGroupID {
+	Other,
+	GUI,
+	Voiceover
+}

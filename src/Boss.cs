@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Boss : MonoBehaviour {
+	public void Activate() {
+		Helpers.ActivateWithChildren(transform, true);
+	}
+	
+	public void Deactivate() {
+		Helpers.ActivateWithChildren(transform, false);
+	}
+}

@@ -1,0 +1,1 @@
+public enum BulletType { Bomb, Chainsaw, Electric, Enemy }

@@ -1,0 +1,7 @@
+public enum CameraPositionState {
+	Base,
+	MovingToCustom,
+	Custom,
+	MovingFromCustom,
+	MovingBetweenCustoms
+}

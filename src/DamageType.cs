@@ -1,0 +1,1 @@
+public enum DamageType { Enemy, Bullet, Fire, Laser, Zombie, Explosion, Drop }

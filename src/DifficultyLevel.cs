@@ -1,0 +1,1 @@
+public enum DifficultyLevel { Easy, Normal, Hard }

@@ -1,0 +1,1 @@
+public enum GUIButtonType { None, Default, Use }

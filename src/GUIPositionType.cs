@@ -1,0 +1,1 @@
+public enum GUIPositionType { Fixed, CenterScale, Custom }

@@ -1,0 +1,149 @@
+using UnityEngine;
+
+/// <summary>
+/// Static access to the scene's managers (found once and kept while they live), the profile, pause
+/// state and game time, and the analytics transport.
+/// </summary>
+public class GameManager
+{
+	public static Profile Profile = new Profile();
+
+	private static Player player;
+	private static EnemiesManager enemies;
+	private static Gameplay gameplay;
+	private static GUIManager guiManager;
+	private static CameraScript cameraScript;
+	private static AudioManager audioManager;
+	private static Animations animations;
+	private static BulletsProxy bullets;
+
+	private static bool paused;
+	private static float pauseStart;
+	private static float pausedTime;
+
+	public static Player Player
+	{
+		get
+		{
+			if(player == null) player = SearchUtils.FindScriptOfType(typeof(Player)) as Player;
+			return player;
+		}
+	}
+
+	public static EnemiesManager Enemies
+	{
+		get
+		{
+			if(enemies == null) enemies = SearchUtils.FindScriptOfType(typeof(EnemiesManager)) as EnemiesManager;
+			return enemies;
+		}
+	}
+
+	public static Gameplay Gameplay
+	{
+		get
+		{
+			if(gameplay == null) gameplay = SearchUtils.FindScriptOfType(typeof(Gameplay)) as Gameplay;
+			return gameplay;
+		}
+	}
+
+	public static GUIManager GUIManager
+	{
+		get
+		{
+			if(guiManager == null) guiManager = SearchUtils.FindScriptOfType(typeof(GUIManager)) as GUIManager;
+			return guiManager;
+		}
+	}
+
+	public static CameraScript CameraScript
+	{
+		get
+		{
+			if(cameraScript == null) cameraScript = SearchUtils.FindScriptOfType(typeof(CameraScript)) as CameraScript;
+			return cameraScript;
+		}
+	}
+
+	public static AudioManager AudioManager
+	{
+		get
+		{
+			if(audioManager == null) audioManager = SearchUtils.FindScriptOfType(typeof(AudioManager)) as AudioManager;
+			return audioManager;
+		}
+	}
+
+	public static Animations Animations
+	{
+		get
+		{
+			if(animations == null) animations = SearchUtils.FindScriptOfType(typeof(Animations)) as Animations;
+			return animations;
+		}
+	}
+
+	public static BulletsProxy Bullets
+	{
+		get
+		{
+			if(bullets == null) bullets = SearchUtils.FindScriptOfType(typeof(BulletsProxy)) as BulletsProxy;
+			return bullets;
+		}
+	}
+
+	public static bool Paused
+	{
+		get { return paused; }
+	}
+
+	public static void PauseGame(bool pause)
+	{
+		if(pause && !paused)
+			pauseStart = Time.time;
+		else if(!pause && paused)
+			pausedTime += Time.time - pauseStart;
+		paused = pause;
+
+		foreach(Object o in SearchUtils.FindScriptsOfType(typeof(IPause)))
+			(o as IPause).Pause(pause);
+	}
+
+	/// <summary>Time.time less the time spent paused; it stands still while paused.</summary>
+	public static float GameTime
+	{
+		get { return (paused ? pauseStart : Time.time) - pausedTime; }
+	}
+
+	/// <summary>
+	/// Posts the body. wait (first start) blocks until the answer comes, at most 5 s; otherwise the
+	/// request runs on its own.
+	/// </summary>
+	public static void SendPostData(string url, string data, bool wait)
+	{
+		WWW www = new WWW(url, System.Text.Encoding.UTF8.GetBytes(data));
+		if(!wait)
+			return;
+
+		System.DateTime end = System.DateTime.Now.AddSeconds(5);
+		while(!www.isDone && System.DateTime.Now < end)
+			System.Threading.Thread.Sleep(10);
+
+		if(!www.isDone)
+			Debug.Log("GameManager.SendPostData: no answer from " + url);
+		else if(!string.IsNullOrEmpty(www.error))
+			Debug.Log("GameManager.SendPostData: " + www.error);
+	}
+
+	public static void SendPostData(string url, string[] keysAndValues)
+	{
+		if(keysAndValues.Length % 2 != 0)
+			Debug.Log("GameManager.SendPostData: odd number of keys and values");
+
+		WWWForm form = new WWWForm();
+		for(int i = 0; i + 1 < keysAndValues.Length; i += 2)
+			form.AddField(keysAndValues[i], keysAndValues[i + 1]);
+		new WWW(url, form);
+	}
+}

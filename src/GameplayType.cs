@@ -1,0 +1,1 @@
+public enum GameplayType { Campaign, Challenge, Arena }

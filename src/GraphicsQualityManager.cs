@@ -1,0 +1,6 @@
+public enum GraphicsQualityDeviceGeneration { Old, Current, Next }
+
+public class GraphicsQualityManager
+{
+	public static GraphicsQualityDeviceGeneration DeviceGeneration = GraphicsQualityDeviceGeneration.Current;
+}

@@ -1,0 +1,5 @@
+public interface IEnemyTarget {
+	bool Killed { get; }
+	bool Destroyed { get; }
+	bool VisibleOrRendererDisabled { get; }
+}

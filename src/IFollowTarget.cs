@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IFollowTarget {
+	Vector3 Position { get; }
+	float Radius { get; }
+}

@@ -1,0 +1,4 @@
+/// <summary>Marks the items of the gameplay GUI.</summary>
+public interface IGUIGameplayItem
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public interface IGUIPositionable
+{
+	Rect ScreenRect { get; set; }
+
+	GUIPositionType PositionType { get; }
+}

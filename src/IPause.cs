@@ -1,0 +1,6 @@
+public interface IPause
+{
+	void Pause(bool pause);
+
+	bool IsPaused { get; }
+}

@@ -1,0 +1,2 @@
+/// <summary>Highest comes first in the listeners' ascending order.</summary>
+public enum ListenerPriority { Highest, Normal }

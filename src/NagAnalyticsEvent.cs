@@ -1,0 +1,1 @@
+public enum NagAnalyticsEvent { Open, Close }

@@ -1,0 +1,1 @@
+public enum RadarItemType { None, Objective }

@@ -1,0 +1,6 @@
+public enum TutorialTexturePosition {
+	Top,
+	Bottom,
+	Left,
+	Right
+}

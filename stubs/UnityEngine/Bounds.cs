@@ -1,0 +1,17 @@
+// Engine stand-in: axis-aligned box (renderer bounds).
+namespace UnityEngine
+{
+	public struct Bounds
+	{
+		public Vector3 center;
+		public Vector3 size;
+
+		public Bounds(Vector3 center, Vector3 size)
+		{
+			this.center = center;
+			this.size = size;
+		}
+
+		public Vector3 extents { get { return size * 0.5f; } }
+	}
+}
