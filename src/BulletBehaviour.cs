@@ -23,6 +23,7 @@ public class BulletBehaviour {
 	
 	private float speed;
 	private Vector3 direction;
+	private Quaternion initRotation;
 	private List<IBulletTarget> targets = new List<IBulletTarget>();
 	
 	public BulletBehaviour( Bullet b ) {
@@ -33,6 +34,7 @@ public class BulletBehaviour {
 		damageType = b.damageType;
 		speed = b.speed;
 		direction = myTransform.forward;
+		initRotation = myTransform.rotation;
 		initScale = myTransform.localScale;
 		initRadius = b.radius;
 		myRadius = Vector3.Scale( initRadius, myTransform.lossyScale );
@@ -67,8 +69,9 @@ public class BulletBehaviour {
 	/// Returns false once the bullet is done.
 	public virtual bool Move() {
 		if ( !processCollisions ) return true;
-		// The box's z axis runs along Direction and its x axis across it; height is not tested.
-		Vector3 forward = direction;
+		// The box's z axis runs along Direction, turned as the bullet turned since it was made (a blade
+		// rides its weapon), and its x axis across it; height is not tested.
+		Vector3 forward = myTransform.rotation*Quaternion.Inverse(initRotation)*direction;
 		forward.y = 0;
 		forward = forward.normalized;
 		Vector3 right = Vector3.Cross( Vector3.up, forward );

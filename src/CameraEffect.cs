@@ -17,17 +17,10 @@ public class CameraEffect {
 		this.parent = parent;
 	}
 	
-	// f[0], when given, is the duration.
 	public virtual void Start(params float[] f) {
-		if(f.Length > 0) {
-			duration = f[0];
-		}
-		Start();
 	}
 	
 	public virtual void Start() {
-		timeStart = TimeNow;
-		StartCoroutine();
 	}
 	
 	protected virtual void Process(float time) {

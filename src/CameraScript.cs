@@ -304,6 +304,8 @@ public class CameraScript : MonoBehaviour
 		}
 	}
 	
+	private void FixedUpdate() { UpdateFov(); }
+	
 	private void LateUpdate()
 	{
 		// Without a player, the component disables itself.

@@ -1,1 +1,1 @@
-public enum DamageType { Enemy, Bullet, Fire, Laser, Zombie, Explosion, Drop }
+public enum DamageType { Enemy, Bullet, Fire, Laser, Zombie, Explosion, Drop, Other }
