@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -22,7 +23,12 @@ public class Scene : IDisposable
 	public Scene(bool withPlayer)
 	{
 		Engine.Reset();
-		if(GameManager.Paused) { GameManager.PauseGame(false); }
+		// the engine's clock starts again at 0: so does the game's paused time
+		foreach(string field in new string[] { "paused", "pauseStart", "pausedTime" })
+		{
+			FieldInfo f = typeof(GameManager).GetField(field, BindingFlags.NonPublic | BindingFlags.Static);
+			f.SetValue(null, field == "paused" ? (object)false : 0f);
+		}
 		GameManager.Profile = new Profile();
 		Console.SetOut(log);
 		if(withPlayer)
