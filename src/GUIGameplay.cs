@@ -44,6 +44,8 @@ public class GUIGameplay : ITouchListener
 			manager.RecalculateRectangle(item);
 			item.Init(manager.SpriteManager, item.Enabled);
 		}
+		// hidden until a quest shows it
+		bossProgress.Enabled = false;
 		bossProgress.Init(manager, manager.SpriteManager);
 
 		float scale = profileManager.GetCurrentProfileScale(GUIProfileID.Default);
