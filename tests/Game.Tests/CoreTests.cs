@@ -142,9 +142,6 @@ public class CoreTests
 			GameManager.PauseGame(false);
 			True(an["run"].enabled); False(an["idle"].enabled);
 			s.Run(0.1f); True(b.active); InRange(GameManager.GameTime - g, 0.099f, 0.101f);
-			// undo the paused second: GameTime outlives Engine.Reset
-			float now = Time.time;
-			GameManager.PauseGame(true); Engine.Reset(); Engine.Frame(now - 1); GameManager.PauseGame(false);
 		}
 	}
 
