@@ -23,74 +23,49 @@ public class GameManager
 
 	public static Player Player
 	{
-		get
-		{
-			if(player == null) player = SearchUtils.FindScriptOfType(typeof(Player)) as Player;
-			return player;
-		}
+		get { return Find(ref player); }
 	}
 
 	public static EnemiesManager Enemies
 	{
-		get
-		{
-			if(enemies == null) enemies = SearchUtils.FindScriptOfType(typeof(EnemiesManager)) as EnemiesManager;
-			return enemies;
-		}
+		get { return Find(ref enemies); }
 	}
 
 	public static Gameplay Gameplay
 	{
-		get
-		{
-			if(gameplay == null) gameplay = SearchUtils.FindScriptOfType(typeof(Gameplay)) as Gameplay;
-			return gameplay;
-		}
+		get { return Find(ref gameplay); }
 	}
 
 	public static GUIManager GUIManager
 	{
-		get
-		{
-			if(guiManager == null) guiManager = SearchUtils.FindScriptOfType(typeof(GUIManager)) as GUIManager;
-			return guiManager;
-		}
+		get { return Find(ref guiManager); }
 	}
 
 	public static CameraScript CameraScript
 	{
-		get
-		{
-			if(cameraScript == null) cameraScript = SearchUtils.FindScriptOfType(typeof(CameraScript)) as CameraScript;
-			return cameraScript;
-		}
+		get { return Find(ref cameraScript); }
 	}
 
 	public static AudioManager AudioManager
 	{
-		get
-		{
-			if(audioManager == null) audioManager = SearchUtils.FindScriptOfType(typeof(AudioManager)) as AudioManager;
-			return audioManager;
-		}
+		get { return Find(ref audioManager); }
 	}
 
 	public static Animations Animations
 	{
-		get
-		{
-			if(animations == null) animations = SearchUtils.FindScriptOfType(typeof(Animations)) as Animations;
-			return animations;
-		}
+		get { return Find(ref animations); }
 	}
 
 	public static BulletsProxy Bullets
 	{
-		get
-		{
-			if(bullets == null) bullets = SearchUtils.FindScriptOfType(typeof(BulletsProxy)) as BulletsProxy;
-			return bullets;
-		}
+		get { return Find(ref bullets); }
+	}
+
+	// the scene's one instance, kept while it lives
+	private static T Find<T>(ref T cached) where T : Object
+	{
+		if(cached == null) cached = SearchUtils.FindScriptOfType(typeof(T)) as T;
+		return cached;
 	}
 
 	public static bool Paused
