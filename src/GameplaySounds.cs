@@ -8,8 +8,5 @@ public class GameplaySounds {
 		if(type == GameplaySoundType.DefaultClick) {
 			defaultClick.Play();
 		}
-		else {
-			Debug.Log("GameplaySounds.Play: no sound for " + type);
-		}
 	}
 }
