@@ -22,10 +22,14 @@ public class Program
 		player.AddComponent<Player>();
 		new GameObject("Enemies").AddComponent<EnemiesManager>();
 		GameObject camera = new GameObject("Camera");
+		camera.active = false;
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
-		camera.AddComponent<CameraScript>();
-		new GameObject("GUI").AddComponent<GUIManager>().fade.fadeAtStart = false;
+		GameObject plane = new GameObject("FadePlane");
+		plane.AddComponent<Renderer>().sharedMaterial = new Material();
+		camera.AddComponent<CameraScript>().fade.plane = plane;
+		camera.active = true;
+		new GameObject("GUI").AddComponent<GUIManager>();
 		new GameObject("Gameplay").AddComponent<Gameplay>();
 
 		GameObject treasure = new GameObject("Treasure");

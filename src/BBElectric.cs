@@ -93,7 +93,7 @@ public class BBElectric : BulletBehaviour {
 	
 	public override void Activate(Weapon parent) {
 		Speed = 0;
-		if ( activeBullet == null ) {
+		if ( activeBullet == null || activeBullet.gameObject == null ) {
 			base.Activate(parent);
 			activeBullet = this;
 			timeLeft = duration;

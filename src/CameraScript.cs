@@ -226,6 +226,7 @@ public class CameraScript : MonoBehaviour
 			baseCameraPosition = cameraPositions[index];
 		
 		targetDistance = baseCameraPosition.distance * distanceRatio;
+		baseCameraPosition.offset = baseCameraPosition.normalizedOffset * targetDistance;
 		state = CameraPositionState.MovingFromCustom;
 		customCameraProgress = 0.0f;
 		

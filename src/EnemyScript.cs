@@ -14,15 +14,15 @@ public class EnemyScript : MonoBehaviour, IBulletTarget, IEnemyTarget, IFollowTa
 	
 	private void Awake() {
 		myTransform = transform;
+		if ( GameManager.Enemies == null ) {
+			Debug.Log("EnemyScript.Awake: no EnemiesManager in the scene for "+name);
+		} else {
+			GameManager.Enemies.Enemies.Add( this );
+		}
 	}
 	
 	private void Start() {
 		initHealth = health;
-		if ( GameManager.Enemies == null ) {
-			Debug.Log("EnemyScript.Start: no EnemiesManager in the scene for "+name);
-		} else {
-			GameManager.Enemies.Enemies.Add( this );
-		}
 		if ( behaviour != null ) {
 			behaviourScript = behaviour.CreateEnemyBehaviourScript( this );
 		}

@@ -23,6 +23,7 @@ public class Player : MonoBehaviour, IAnalogStickController, IFollowTarget, IEne
 	}
 	
 	private void FixedUpdate() {
+		if ( GameManager.Paused ) return;
 		// additionalMovement is already a per-step displacement (see TriggerVacuum).
 		Vector3 motion = additionalMovement;
 		if ( movementEnabled && !killed && stickInput.sqrMagnitude > 0 ) {

@@ -13,6 +13,7 @@ namespace UnityEngine {
 		internal static List<double> doomTimes = new List<double>();
 		private static List<Collider[]> touching = new List<Collider[]>();
 		private static int frame;
+		private static double fixedTime;
 		private static Dictionary<Type, Dictionary<string, MethodInfo>> methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
 
 		// One frame: time, Start, FixedUpdate, Update, LateUpdate, OnGUI, coroutines, trigger messages, delayed destroys.
@@ -33,7 +34,10 @@ namespace UnityEngine {
 					Send(b, "Start", null);
 				}
 			}
-			Call(all, "FixedUpdate");
+			// One FixedUpdate per fixed step of the time accumulated so far.
+			for(fixedTime += deltaTime; fixedTime + 1e-5 >= Time.fixedDeltaTime; fixedTime -= Time.fixedDeltaTime) {
+				Call(all, "FixedUpdate");
+			}
 			Call(all, "Update");
 			Call(all, "LateUpdate");
 			Call(all, "OnGUI");
@@ -54,7 +58,7 @@ namespace UnityEngine {
 			}
 		}
 
-		// Destroys every object and clears the statics (for tests).
+		// Destroys every object and clears the statics (for tests); the clock runs on, the level's time starts again.
 		public static void Reset() {
 			GameObject[] all = objects.ToArray();
 			foreach(GameObject g in all) {
@@ -76,8 +80,8 @@ namespace UnityEngine {
 			doomed.Clear();
 			doomTimes.Clear();
 			touching.Clear();
-			frame = 0;
-			Time.now = Time.sinceLoad = 0;
+			fixedTime = 0;
+			Time.sinceLoad = 0;
 			Time.delta = 0;
 			Input.keys.Clear();
 			Input.touches = null;

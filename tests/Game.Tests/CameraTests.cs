@@ -79,7 +79,8 @@ public class CameraTests
 			CameraScript c = s.cameraScript;
 			Camera cam = c.camera;
 			c.SetFov(40);
-			s.Run(0.2f);
+			// Frames of 0.04 s run two fixed steps each.
+			for(int i = 0; i < 5; i++) { Engine.Frame(0.04f); }
 			Assert.Equal(54, cam.fieldOfView, 3);
 			s.Run(1);
 			Assert.Equal(40, cam.fieldOfView, 3);
@@ -89,6 +90,12 @@ public class CameraTests
 			c.DistanceRatio = 2;
 			s.Run(0.02f);
 			Near(-c.cameraPositions[0].normalizedOffset * 160, c.transform.position);
+			// A base view of the same distance keeps the ratio.
+			c.cameraPositions = new BaseCameraPosition[] { c.cameraPositions[0], new BaseCameraPosition(80, 30) };
+			c.cameraPositions[1].Init(1, s.player.transform);
+			c.SetBasePosition(1, 0);
+			s.Run(0.02f);
+			Near(-c.cameraPositions[1].normalizedOffset * 160, c.transform.position);
 		}
 		using(Scene s = new Scene(false))
 		{

@@ -192,6 +192,11 @@ public class CombatTests
 			Near(new Vector3(-2, 0, 0), t.position);
 			Assert.Equal(99, s.player.health);
 			Assert.False(other.Killed);
+			// The blade dies with its holder: the player's next shot gets a blade of its own.
+			e.Kill();
+			Shoot(s, b.gameObject);
+			s.Run(0.1f);
+			Assert.Equal(s.player.transform, ((Bullet)Assert.Single(Live())).transform.parent);
 		}
 	}
 

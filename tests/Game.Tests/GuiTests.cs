@@ -233,6 +233,9 @@ public class GuiTests
 			Scene.Touch(1, 72, 200, P.Moved); s.Run(0.5f);
 			Vector3 p1 = s.player.Position;
 			InRange((p1 - p0).magnitude, 14, 16); Equal(p0.y, p1.y);
+			GameManager.PauseGame(true); s.Run(0.2f);
+			Equal(p1, s.player.Position);
+			GameManager.PauseGame(false);
 			Input.touches = null; Engine.Frame(0.02f);
 			p1 = s.player.Position;
 			s.Run(0.2f);

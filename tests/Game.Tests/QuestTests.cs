@@ -20,10 +20,11 @@ public class QuestTests
 	{
 		using(Scene s = new Scene())
 		{
+			// The quest object comes first in the level, so it starts before the boss.
+			GameObject q = Off("quest"), m = Off("minion"), l = Off("lock"), wall = Off("wall");
 			EnemyScript boss = Scene.Enemy("clown_chainsaw", new Vector3(0, 0, 20));
 			boss.health = 10;
 			boss.immortal = true;
-			GameObject m = Off("minion"), l = Off("lock"), wall = Off("wall"), q = Off("quest");
 			m.AddComponent<CharacterController>();
 			m.AddComponent<EnemyScript>().id = "minion";
 			Engine.MakePrefab(m);
@@ -39,8 +40,6 @@ public class QuestTests
 			c.lockTargets = new Transform[] { at };
 			c.lockPrefab = lp;
 			GUIProgressBar bar = s.gameplay.gui.bossProgress;
-			s.Run(0.1f);
-			s.gameplay.gui.ShowBossProgress(false);
 			q.active = true;
 			s.Run(0.1f);
 			QuestArenaLock k = (QuestArenaLock)Assert.Single(Object.FindObjectsOfType(typeof(QuestArenaLock)));

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -23,12 +22,7 @@ public class Scene : IDisposable
 	public Scene(bool withPlayer)
 	{
 		Engine.Reset();
-		// the engine's clock starts again at 0: so does the game's paused time
-		foreach(string field in new string[] { "paused", "pauseStart", "pausedTime" })
-		{
-			FieldInfo f = typeof(GameManager).GetField(field, BindingFlags.NonPublic | BindingFlags.Static);
-			f.SetValue(null, field == "paused" ? (object)false : 0f);
-		}
+		GameManager.PauseGame(false);
 		GameManager.Profile = new Profile();
 		Console.SetOut(log);
 		if(withPlayer)
@@ -40,13 +34,14 @@ public class Scene : IDisposable
 		}
 		enemies = new GameObject("Enemies").AddComponent<EnemiesManager>();
 		GameObject c = new GameObject("Camera");
+		c.active = false;
 		c.tag = "MainCamera";
 		c.AddComponent<Camera>();
 		cameraScript = c.AddComponent<CameraScript>();
 		GameObject plane = new GameObject("FadePlane");
 		plane.AddComponent<Renderer>().sharedMaterial = new Material();
 		cameraScript.fade.plane = plane;
-		cameraScript.fade.Init(cameraScript);
+		c.active = true;
 		guiManager = new GameObject("GUI").AddComponent<GUIManager>();
 		guiManager.fade.fadeAtStart = false;
 		gameplay = new GameObject("Gameplay").AddComponent<Gameplay>();
