@@ -305,7 +305,10 @@ public class CameraScript : MonoBehaviour
 		}
 	}
 	
-	private void FixedUpdate() { UpdateFov(); }
+	private void FixedUpdate()
+	{
+		UpdateFov();
+	}
 	
 	private void LateUpdate()
 	{

@@ -5,9 +5,6 @@ public class EnemyBehaviourScript {
 		this.parent = parent;
 	}
 	
-	public virtual void Update() {
-	}
-	
 	/// Called once when the enemy dies; true means the script destroys the enemy itself.
 	public virtual bool OnKill() {
 		return false;

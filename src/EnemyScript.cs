@@ -1,10 +1,9 @@
 using UnityEngine;
 
-public class EnemyScript : MonoBehaviour, IBulletTarget, IEnemyTarget, IFollowTarget {
+public class EnemyScript : MonoBehaviour, IBulletTarget, IEnemyTarget {
 	public string id;
 	public float health = 1;
 	public bool immortal;
-	public float radius;
 	public EnemyBehaviour behaviour;
 	
 	private Transform myTransform;
@@ -28,12 +27,6 @@ public class EnemyScript : MonoBehaviour, IBulletTarget, IEnemyTarget, IFollowTa
 		}
 	}
 	
-	private void Update() {
-		if ( behaviourScript != null ) {
-			behaviourScript.Update();
-		}
-	}
-	
 	private void OnDestroy() {
 		Unregister();
 	}
@@ -54,10 +47,6 @@ public class EnemyScript : MonoBehaviour, IBulletTarget, IEnemyTarget, IFollowTa
 		set { myTransform.position = value; }
 	}
 	
-	public float Radius {
-		get { return radius; }
-	}
-	
 	/// 1 before Start has read the initial health.
 	public float HealthProgress {
 		get { return initHealth > 0 ? health/initHealth : 1; }
@@ -69,10 +58,6 @@ public class EnemyScript : MonoBehaviour, IBulletTarget, IEnemyTarget, IFollowTa
 	
 	public bool Destroyed {
 		get { return this == null; }
-	}
-	
-	public bool VisibleOrRendererDisabled {
-		get { return renderer == null || !renderer.enabled || renderer.isVisible; }
 	}
 	
 	public bool Hit( float damage, Vector3 pos, DamageType damageType ) {

@@ -7,7 +7,7 @@ using UnityEngine;
 [System.Serializable]
 public class GUIGameplay : ITouchListener
 {
-	// layouts for a 480x320 screen
+	// The layouts are for a 480x320 screen.
 	public GUIItem buttonPause = new GUIItem(GUIPositionType.CenterScale, 436, 4, 40, 40, 0, 0);
 	public GUIItem buttonTapToSkip = new GUIItem(GUIPositionType.CenterScale, 190, 276, 100, 40, 40, 0);
 	public GUIProgressBar bossProgress = new GUIProgressBar(GUIPositionType.CenterScale, 140, 8, 200, 16, 2, 2, new Rect(0, 80, 200, 16), new Rect(0, 96, 196, 12));
@@ -44,7 +44,7 @@ public class GUIGameplay : ITouchListener
 			manager.RecalculateRectangle(item);
 			item.Init(manager.SpriteManager, item.Enabled);
 		}
-		// hidden until a quest shows it
+		// The boss bar is hidden until a quest shows it.
 		bossProgress.Enabled = false;
 		bossProgress.Init(manager, manager.SpriteManager);
 

@@ -13,7 +13,7 @@ public class GUIManager : MonoBehaviour
 	private GUIProfileManager profileManager = new GUIProfileManager();
 	private SpriteManager spriteManager = new SpriteManager();
 	private List<ITouchListener> touchListeners = new List<ITouchListener>();
-	// the listener that took each finger's Began touch
+	// The listener that took each finger's Began touch.
 	private Dictionary<int, ITouchListener> touchOwners = new Dictionary<int, ITouchListener>();
 
 	private void Start()
@@ -90,7 +90,7 @@ public class GUIManager : MonoBehaviour
 		if(touch.phase == TouchPhase.Began)
 		{
 			touchOwners.Remove(touch.id);
-			// a copy: listeners may add or remove listeners while they handle the touch
+			// A copy, because listeners may add or remove listeners while they handle the touch.
 			ITouchListener[] listeners = touchListeners.ToArray();
 			Helpers.StableSort(listeners, new TouchListenerComparer());
 			foreach(ITouchListener listener in listeners)

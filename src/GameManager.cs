@@ -61,7 +61,7 @@ public class GameManager
 		get { return Find(ref bullets); }
 	}
 
-	// the scene's one instance, kept while it lives
+	// Finds the scene's one instance and keeps it while it lives.
 	private static T Find<T>(ref T cached) where T : Object
 	{
 		if(cached == null) cached = SearchUtils.FindScriptOfType(typeof(T)) as T;
@@ -113,9 +113,6 @@ public class GameManager
 
 	public static void SendPostData(string url, string[] keysAndValues)
 	{
-		if(keysAndValues.Length % 2 != 0)
-			Debug.Log("GameManager.SendPostData: odd number of keys and values");
-
 		WWWForm form = new WWWForm();
 		for(int i = 0; i + 1 < keysAndValues.Length; i += 2)
 			form.AddField(keysAndValues[i], keysAndValues[i + 1]);

@@ -1,5 +1,4 @@
 public interface IEnemyTarget {
 	bool Killed { get; }
 	bool Destroyed { get; }
-	bool VisibleOrRendererDisabled { get; }
 }

@@ -2,7 +2,7 @@
 [System.Serializable]
 public class InGameMenu
 {
-	// name of the open sub-page, null on the main page
+	// The name of the open sub-page, null on the main page.
 	public string subPage;
 
 	/// <summary>Closes an open sub-page, back to the main page.</summary>

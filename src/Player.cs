@@ -79,9 +79,6 @@ public class Player : MonoBehaviour, IAnalogStickController, IFollowTarget, IEne
 	public bool Destroyed {
 		get { return this == null; }
 	}
-	public bool VisibleOrRendererDisabled {
-		get { return renderer == null || !renderer.enabled || renderer.isVisible; }
-	}
 	
 	// IBulletTarget
 	public bool Hit( float damage, Vector3 pos, DamageType damageType ) {

@@ -1,14 +1,8 @@
-// Engine stand-in: the platform the game runs on (settable; a desktop value by default).
-using System;
-
+// Engine stand-in: the platform the game runs on (settable; a desktop player by default).
 namespace UnityEngine {
 	public class Application {
-		internal static RuntimePlatform Desktop {
-			get { return OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer; }
-		}
-
-		public static RuntimePlatform platform = Desktop;
+		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 	}
 
-	public enum RuntimePlatform { OSXPlayer, WindowsPlayer, LinuxPlayer, IPhonePlayer, Android }
+	public enum RuntimePlatform { LinuxPlayer, Android }
 }

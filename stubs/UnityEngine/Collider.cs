@@ -15,7 +15,6 @@ namespace UnityEngine {
 	// Moves its transform without physics.
 	public class CharacterController : Collider {
 		public float radius = 0.5f;
-		public float height = 2;
 
 		public void Move(Vector3 motion) {
 			transform.position = transform.position + motion;

@@ -16,25 +16,12 @@ namespace UnityEngine {
 			set { owner.name = value; }
 		}
 
-		public string tag {
-			get { return owner.tag; }
-			set { owner.tag = value; }
-		}
-
 		public bool CompareTag(string tag) {
 			return owner.CompareTag(tag);
 		}
 
 		public Component GetComponent(Type type) {
 			return owner.GetComponent(type);
-		}
-
-		public Component GetComponentInChildren(Type type) {
-			return owner.GetComponentInChildren(type);
-		}
-
-		public Component[] GetComponentsInChildren(Type type) {
-			return owner.GetComponentsInChildren(type);
 		}
 	}
 }

@@ -9,14 +9,12 @@ namespace UnityEngine {
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<ScriptableObject> assets = new List<ScriptableObject>();
 		internal static List<Coroutine> routines = new List<Coroutine>();
-		internal static List<Object> doomed = new List<Object>();
-		internal static List<double> doomTimes = new List<double>();
 		private static List<Collider[]> touching = new List<Collider[]>();
 		private static int frame;
 		private static double fixedTime;
 		private static Dictionary<Type, Dictionary<string, MethodInfo>> methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
 
-		// One frame: time, Start, FixedUpdate, Update, LateUpdate, OnGUI, coroutines, trigger messages, delayed destroys.
+		// One frame: time, Start, FixedUpdate, Update, LateUpdate, OnGUI, coroutines, trigger messages.
 		public static void Frame(float deltaTime) {
 			frame++;
 			Time.delta = deltaTime;
@@ -46,16 +44,6 @@ namespace UnityEngine {
 			}
 			routines.RemoveAll(new Predicate<Coroutine>(Finished));
 			Triggers();
-			for(int i = 0; i < doomed.Count; ) {
-				if(doomTimes[i] > Time.now + 1e-5) {
-					i++;
-					continue;
-				}
-				Object o = doomed[i];
-				doomed.RemoveAt(i);
-				doomTimes.RemoveAt(i);
-				Object.Destroy(o);
-			}
 		}
 
 		// Destroys every object and clears the statics (for tests); the clock runs on, the level's time starts again.
@@ -77,8 +65,6 @@ namespace UnityEngine {
 			objects.Clear();
 			assets.Clear();
 			routines.Clear();
-			doomed.Clear();
-			doomTimes.Clear();
 			touching.Clear();
 			fixedTime = 0;
 			Time.sinceLoad = 0;
@@ -87,7 +73,7 @@ namespace UnityEngine {
 			Input.touches = null;
 			Screen.w = 480;
 			Screen.h = 320;
-			Application.platform = Application.Desktop;
+			Application.platform = RuntimePlatform.LinuxPlayer;
 		}
 
 		// Takes the object and its children out of the scene: not found, not updated; Instantiate gives live copies.
@@ -188,13 +174,12 @@ namespace UnityEngine {
 			}
 		}
 
-		// Awake the first time, then OnEnable if enabled on an active object.
+		// Awake the first time.
 		internal static void Wake(MonoBehaviour b) {
 			if(!b.awoken) {
 				b.awoken = true;
 				Send(b, "Awake", null);
 			}
-			if(!b.dead && b.enabled && b.gameObject.on) { Send(b, "OnEnable", null); }
 		}
 
 		// Calls the most derived method of that name (public or not, none or one parameter) declared by the game's types.

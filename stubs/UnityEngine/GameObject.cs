@@ -22,7 +22,7 @@ namespace UnityEngine {
 			Engine.objects.Add(this);
 		}
 
-		// Per object, not inherited by children. Changes send OnEnable/OnDisable (Awake the first time).
+		// Per object, not inherited by children. Activating sends Awake the first time, deactivating OnDisable.
 		public bool active {
 			get { return on; }
 			set {
@@ -63,10 +63,6 @@ namespace UnityEngine {
 			return null;
 		}
 
-		public T GetComponent<T>() where T : class {
-			return GetComponent(typeof(T)) as T;
-		}
-
 		public Component[] GetComponents(Type type) {
 			List<Component> list = new List<Component>();
 			foreach(Component c in components) {
@@ -103,7 +99,7 @@ namespace UnityEngine {
 			return (T)AddComponent(typeof(T));
 		}
 
-		// Awake and OnEnable at once when the object is active in the scene.
+		// Awake at once when the object is active in the scene.
 		public Component AddComponent(Type type) {
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.owner = this;

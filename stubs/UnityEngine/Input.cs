@@ -21,8 +21,6 @@ namespace UnityEngine {
 			get { return currentTouches; }
 			set { currentTouches = value == null ? new Touch[0] : value; }
 		}
-
-		public static int touchCount { get { return currentTouches.Length; } }
 	}
 
 	public struct Touch {
@@ -34,5 +32,5 @@ namespace UnityEngine {
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-	public enum KeyCode { None, Backspace, Tab, Return, Escape, Space, UpArrow, DownArrow, RightArrow, LeftArrow, Menu }
+	public enum KeyCode { Escape, Menu }
 }

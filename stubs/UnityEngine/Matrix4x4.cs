@@ -34,16 +34,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static Matrix4x4 identity
-		{
-			get
-			{
-				Matrix4x4 m = new Matrix4x4();
-				m.m00 = m.m11 = m.m22 = m.m33 = 1;
-				return m;
-			}
-		}
-
 		public Vector4 GetRow(int row)
 		{
 			return new Vector4(this[row, 0], this[row, 1], this[row, 2], this[row, 3]);
@@ -56,23 +46,6 @@ namespace UnityEngine
 				for (int c = 0; c < 4; c++)
 					m[r, c] = a[r, 0] * b[0, c] + a[r, 1] * b[1, c] + a[r, 2] * b[2, c] + a[r, 3] * b[3, c];
 			return m;
-		}
-
-		// Projective: divides by the resulting w.
-		public Vector3 MultiplyPoint(Vector3 p)
-		{
-			float w = m30 * p.x + m31 * p.y + m32 * p.z + m33;
-			return MultiplyPoint3x4(p) / w;
-		}
-
-		public Vector3 MultiplyPoint3x4(Vector3 p)
-		{
-			return MultiplyVector(p) + new Vector3(m03, m13, m23);
-		}
-
-		public Vector3 MultiplyVector(Vector3 v)
-		{
-			return new Vector3(m00 * v.x + m01 * v.y + m02 * v.z, m10 * v.x + m11 * v.y + m12 * v.z, m20 * v.x + m21 * v.y + m22 * v.z);
 		}
 
 		public static Matrix4x4 Scale(Vector3 s)

@@ -14,12 +14,6 @@ namespace UnityEngine {
 			if(!c.done) { Engine.routines.Add(c); }
 			return c;
 		}
-
-		public void StopAllCoroutines() {
-			foreach(Coroutine c in Engine.routines) {
-				if(c.owner == this) { c.done = true; }
-			}
-		}
 	}
 
 	// A running coroutine: what it last yielded, and when.

@@ -35,16 +35,6 @@ namespace UnityEngine {
 			return !IsNull(o);
 		}
 
-		// Equal to null once destroyed, otherwise only to itself.
-		public override bool Equals(object o) {
-			if(o == null) { return dead; }
-			return ReferenceEquals(this, o);
-		}
-
-		public override int GetHashCode() {
-			return base.GetHashCode();
-		}
-
 		public static void Destroy(Object o) {
 			if(IsNull(o) || o.dying) { return; }
 			GameObject go = o as GameObject;
@@ -77,11 +67,6 @@ namespace UnityEngine {
 				Engine.Send(b, "OnDestroy", null);
 			}
 			c.dead = true;
-		}
-
-		public static void Destroy(Object o, float delay) {
-			Engine.doomed.Add(o);
-			Engine.doomTimes.Add(Time.now + delay);
 		}
 
 		// Clones the whole hierarchy of a GameObject (or of a Component's GameObject) and returns the

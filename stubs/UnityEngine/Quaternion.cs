@@ -83,37 +83,6 @@ namespace UnityEngine
 			return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
 		}
 
-		// Angles in [0, 360) that Euler turns back into this rotation.
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				float m12 = 2 * (y * z - w * x);
-				float ex, ey, ez;
-				if (Mathf.Abs(m12) < 0.99999f)
-				{
-					ex = Mathf.Asin(-m12);
-					ey = Mathf.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
-					ez = Mathf.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z));
-				}
-				else
-				{
-					ex = m12 < 0 ? Mathf.PI / 2 : -Mathf.PI / 2;
-					ey = Mathf.Atan2(-2 * (x * z - w * y), 1 - 2 * (y * y + z * z));
-					ez = 0;
-				}
-				return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
-			}
-		}
-
-		private static float Degrees(float rad)
-		{
-			float d = rad * Mathf.Rad2Deg % 360;
-			if (d < 0)
-				d += 360;
-			return d >= 360 ? 0 : d;
-		}
-
 		public static Quaternion operator *(Quaternion a, Quaternion b)
 		{
 			return new Quaternion(

@@ -8,12 +8,6 @@ namespace UnityEngine
 		// 0..1, both ends included.
 		public static float value { get { return (float)(generator.Next(16777217) / 16777216.0); } }
 
-		// min..max, both ends included.
-		public static float Range(float min, float max)
-		{
-			return min + (max - min) * value;
-		}
-
 		// min..max-1; min when max <= min.
 		public static int Range(int min, int max)
 		{

@@ -7,11 +7,10 @@ namespace UnityEngine {
 			Engine.assets.Add(this);
 		}
 
-		// Creates and registers one, then sends it Awake and OnEnable.
+		// Creates and registers one, then sends it Awake.
 		public static ScriptableObject CreateInstance(Type type) {
 			ScriptableObject s = (ScriptableObject)Activator.CreateInstance(type, true);
 			Engine.Send(s, "Awake", null);
-			Engine.Send(s, "OnEnable", null);
 			return s;
 		}
 	}

@@ -45,9 +45,6 @@ namespace UnityEngine {
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-
-		public int childCount { get { return children.Count; } }
 
 		public Vector3 TransformPoint(Vector3 p) {
 			p = localPosition + localRotation * Vector3.Scale(localScale, p);
@@ -57,15 +54,6 @@ namespace UnityEngine {
 		public Vector3 InverseTransformPoint(Vector3 p) {
 			if(parentTransform != null) { p = parentTransform.InverseTransformPoint(p); }
 			return Divide(Quaternion.Inverse(localRotation) * (p - localPosition), localScale);
-		}
-
-		public Vector3 TransformDirection(Vector3 d) {
-			return rotation * d;
-		}
-
-		// Moves by a world-space offset.
-		public void Translate(Vector3 offset) {
-			position = position + offset;
 		}
 
 		public void LookAt(Transform target) {

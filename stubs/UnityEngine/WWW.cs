@@ -10,7 +10,6 @@ namespace UnityEngine {
 		private static HttpClient client = new HttpClient();
 		private volatile bool done;
 		private string errorText;
-		private string body = "";
 
 		public WWW(string url, WWWForm form) : this(url, form.data) {
 		}
@@ -31,7 +30,6 @@ namespace UnityEngine {
 		private void Finish(Task<HttpResponseMessage> task) {
 			try {
 				HttpResponseMessage response = task.Result;
-				body = response.Content.ReadAsStringAsync().Result;
 				if(!response.IsSuccessStatusCode) { errorText = (int)response.StatusCode + " " + response.ReasonPhrase; }
 			}
 			catch(Exception e) {
@@ -43,7 +41,6 @@ namespace UnityEngine {
 		public bool isDone { get { return done; } }
 		// null when the request succeeded.
 		public string error { get { return done ? errorText : null; } }
-		public string text { get { return done ? body : ""; } }
 	}
 
 	// Form fields, url-encoded.

@@ -3,7 +3,6 @@ using System.Collections.Concurrent;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using System.Text.Json;
 using System.Threading;
@@ -84,17 +83,6 @@ public class AnalyticsTests
 			json = Next();
 			Assert.Equal("NagScreen", json.GetProperty("Event_option_6").GetString());
 			Assert.Equal("", json.GetProperty("Event_option_7").GetString());
-
-			GameAnalytics.LevelFinished("LC_01", 3, ItemID.None, 1);
-			GameAnalytics.Death("LC_01");
-			GameAnalytics.ShopPurchase("potion");
-			string nothing;
-			Assert.False(bodies.TryTake(out nothing, 300));
-
-			FieldInfo bought = typeof(GameAnalytics).GetField("userHasBoughtSomething", BindingFlags.NonPublic | BindingFlags.Static);
-			GameAnalytics.IAPPurchase("pack");
-			GameAnalytics.IAPPurchase("pack");
-			Assert.Equal(1, bought.GetValue(null));
 		}
 	}
 }

@@ -114,11 +114,12 @@ public class CameraTests
 			Transform t = c.transform;
 			float tv = Mathf.Tan(30 * Mathf.Deg2Rad);
 			Vector3 o = t.position + t.forward * 50;
-			Vector3[] d = { t.right, -t.right, t.up, -t.up };
+			Vector3 up = Vector3.Cross(t.forward, t.right);
+			Vector3[] d = { t.right, -t.right, up, -up };
 			Assert.True(c.IsInFrustum(o, 0));
 			for(int i = 0; i < 4; i++)
 			{
-				float tan = i < 2 ? tv * 1.5f : tv, k = 1 / Mathf.Cos(Mathf.Atan(tan));
+				float tan = i < 2 ? tv * 1.5f : tv, k = Mathf.Sqrt(1 + tan * tan);
 				Vector3 edge = o + d[i] * 50 * tan;
 				Assert.True(c.IsInFrustum(edge + d[i] * 1.5f * k, 2));
 				Assert.False(c.IsInFrustum(edge + d[i] * 2.5f * k, 2));

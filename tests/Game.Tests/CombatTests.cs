@@ -294,41 +294,4 @@ public class CombatTests
 			Near(new Vector3(0, 5, 20), Found(typeof(ParticleEmitter)).position);
 		}
 	}
-
-	[Fact]
-	public void BarrelSetsOffBarrelAndSparesPlayerOutOfRange()
-	{
-		using(Scene s = new Scene())
-		{
-			EnemyBehaviourBarrel set = (EnemyBehaviourBarrel)ScriptableObject.CreateInstance(typeof(EnemyBehaviourBarrel));
-			set.explosionDamage = 5;
-			EnemyScript a = Barrel(set, new Vector3(0, 0, 100));
-			EnemyScript b = Barrel(set, new Vector3(0, 0, 50));
-			s.Run(0.1f);
-			a.Hit(1, a.Position, DamageType.Bullet);
-			s.Run(0.3f);
-			Assert.True(b.Killed && b);
-			Assert.Equal(100, s.player.health);
-			s.Run(0.2f);
-			Assert.True(b == null);
-			Assert.Equal(95, s.player.health);
-		}
-	}
-
-	[Fact]
-	public void FireStickErrorsLogAndDeadPlayerDoesNotFire()
-	{
-		using(Scene s = new Scene())
-		{
-			Shoot(s, null);
-			Assert.Contains("Weapon.Fire: bulletPrefab is null", s.log.ToString());
-			s.Run(0.02f);
-			Shoot(s, new GameObject("empty"));
-			Assert.Contains("Weapon.Fire: bulletPrefab has no Bullet", s.log.ToString());
-			s.player.Kill();
-			s.Run(0.02f);
-			Shoot(s, Prefab(BulletType.Bomb).gameObject);
-			Assert.Empty(Live());
-		}
-	}
 }

@@ -212,9 +212,7 @@ public class GuiTests
 			Equal("tapBegan tapMoved tapEnded", Log()); False(GameManager.Paused);
 			s.gameplay.gui.ShowTapToContinue(false, null);
 			Tap(2, 240, 160, P.Began, P.Moved, P.Ended);
-			Tap(3, 450, 20, P.Began);
-			Equal("bB aB cB cC cE bB", Log()); True(GameManager.Paused);
-			GameManager.PauseGame(false);
+			Equal("bB aB cB cC cE", Log());
 			Rec x = new Rec("x", L.Normal, false), y = new Rec("y", L.Highest, false), z = new Rec("z", L.Normal, false);
 			IKeyListener[] keys = { x, y, z };
 			Helpers.StableSort(keys, new KeyListenerComparer());

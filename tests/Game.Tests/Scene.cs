@@ -52,7 +52,7 @@ public class Scene : IDisposable
 
 	public void Run(float seconds)
 	{
-		for(int i = Mathf.RoundToInt(seconds / 0.02f); i > 0; i--) { Engine.Frame(0.02f); }
+		for(int i = (int)System.Math.Round(seconds / 0.02f); i > 0; i--) { Engine.Frame(0.02f); }
 	}
 
 	/// A touch at GUI coordinates (y down), as the host hands it to the engine (y up).

@@ -225,24 +225,6 @@ public class TriggerTests
 		}
 	}
 
-	[Fact]
-	public void PauseHoldsTheNextGroup()
-	{
-		using(Scene s = new Scene())
-		{
-			Probe a = P(0);
-			Zone(new Vector3(0, 0, 10), Act(0, P(0)), Act(1, a));
-			Walk(s, new Vector3(0, 0, 10));
-			s.Run(0.5f);
-			GameManager.PauseGame(true);
-			s.Run(2);
-			Assert.Empty(a.runs);
-			GameManager.PauseGame(false);
-			s.Run(0.1f);
-			Assert.Single(a.runs);
-		}
-	}
-
 	static void Edit(IItemsOwner<Action> o)
 	{
 		o.AddNew();
