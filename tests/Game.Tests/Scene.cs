@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -7,7 +6,8 @@ using Xunit;
 
 /// The one scene helper: a player, the enemies manager, a camera with CameraScript and its fade plane,
 /// the GUI manager, the gameplay with its GUI, sound, bullets and animations; the game's log is captured.
-public class Scene : IDisposable
+/// It also holds the helpers that several test files share.
+public class Scene : System.IDisposable
 {
 	public Player player;
 	public EnemiesManager enemies;
@@ -15,33 +15,34 @@ public class Scene : IDisposable
 	public GUIManager guiManager;
 	public Gameplay gameplay;
 	public StringWriter log = new StringWriter();
-	private TextWriter console = Console.Out;
+	private TextWriter console = System.Console.Out;
 
-	public Scene() : this(true) { }
+	public Scene() : this(true)
+	{
+	}
 
 	public Scene(bool withPlayer)
 	{
 		Engine.Reset();
 		GameManager.PauseGame(false);
 		GameManager.Profile = new Profile();
-		Console.SetOut(log);
+		System.Console.SetOut(log);
 		if(withPlayer)
 		{
-			GameObject p = new GameObject("Player");
-			p.tag = "Player";
-			p.AddComponent<CharacterController>();
-			player = p.AddComponent<Player>();
+			GameObject playerObject = new GameObject("Player");
+			playerObject.tag = "Player";
+			playerObject.AddComponent<CharacterController>();
+			player = playerObject.AddComponent<Player>();
 		}
 		enemies = new GameObject("Enemies").AddComponent<EnemiesManager>();
-		GameObject c = new GameObject("Camera");
-		c.active = false;
-		c.tag = "MainCamera";
-		c.AddComponent<Camera>();
-		cameraScript = c.AddComponent<CameraScript>();
+		GameObject cameraObject = Off("Camera");
+		cameraObject.tag = "MainCamera";
+		cameraObject.AddComponent<Camera>();
+		cameraScript = cameraObject.AddComponent<CameraScript>();
 		GameObject plane = new GameObject("FadePlane");
 		plane.AddComponent<Renderer>().sharedMaterial = new Material();
 		cameraScript.fade.plane = plane;
-		c.active = true;
+		cameraObject.active = true;
 		guiManager = new GameObject("GUI").AddComponent<GUIManager>();
 		guiManager.fade.fadeAtStart = false;
 		gameplay = new GameObject("Gameplay").AddComponent<Gameplay>();
@@ -52,40 +53,95 @@ public class Scene : IDisposable
 
 	public void Run(float seconds)
 	{
-		for(int i = (int)System.Math.Round(seconds / 0.02f); i > 0; i--) { Engine.Frame(0.02f); }
+		for(int frame = (int)System.Math.Round(seconds / 0.02f); frame > 0; frame--)
+		{
+			Engine.Frame(0.02f);
+		}
 	}
 
 	/// A touch at GUI coordinates (y down), as the host hands it to the engine (y up).
-	public static void Touch(int id, float x, float y, TouchPhase phase)
+	public static void Touch(int fingerId, float x, float y, TouchPhase phase)
 	{
-		Touch t = new Touch();
-		t.fingerId = id;
-		t.position = new Vector2(x, Screen.height - y);
-		t.phase = phase;
-		Input.touches = new Touch[] { t };
+		Touch touch = new Touch();
+		touch.fingerId = fingerId;
+		touch.position = new Vector2(x, Screen.height - y);
+		touch.phase = phase;
+		Input.touches = new Touch[] { touch };
 	}
 
-	public static GameObject Box(string name, Vector3 pos, Vector3 size)
+	/// One frame for each phase of the finger at GUI coordinates, then the finger is lifted.
+	public static void Tap(int fingerId, float x, float y, params TouchPhase[] phases)
 	{
-		GameObject go = new GameObject(name);
-		go.transform.position = pos;
-		go.AddComponent<BoxCollider>().size = size;
-		return go;
+		foreach(TouchPhase phase in phases)
+		{
+			Touch(fingerId, x, y, phase);
+			Engine.Frame(0.02f);
+		}
+		Input.touches = null;
 	}
 
-	public static EnemyScript Enemy(string id, Vector3 pos)
+	public static void Tap(Rect rect)
 	{
-		GameObject go = new GameObject(id);
-		go.transform.position = pos;
-		go.AddComponent<CharacterController>();
-		EnemyScript e = go.AddComponent<EnemyScript>();
-		e.id = id;
-		return e;
+		Tap(0, rect.x + rect.width / 2, rect.y + rect.height / 2, TouchPhase.Began);
+	}
+
+	public static void Near(Vector3 expected, Vector3 actual)
+	{
+		Assert.True((expected - actual).magnitude < 0.02f, actual + " != " + expected);
+	}
+
+	public static GameObject Off(string name)
+	{
+		GameObject gameObject = new GameObject(name);
+		gameObject.active = false;
+		return gameObject;
+	}
+
+	public static Action Act(float delay, ActionParams actionParams)
+	{
+		Action action = ScriptableObject.CreateInstance(typeof(Action)) as Action;
+		action.delay = delay;
+		action.actionParams = actionParams;
+		return action;
+	}
+
+	public static Action Act(float delay, ActionParamsType type)
+	{
+		Action action = Act(delay, (ActionParams)null);
+		action.Type = type;
+		return action;
+	}
+
+	public static Action ActivateObject(float delay, GameObject gameObject, bool activate)
+	{
+		Action action = Act(delay, ActionParamsType.ActivateObject);
+		ActivateObjectAP actionParams = (ActivateObjectAP)action.actionParams;
+		actionParams.gameObject = gameObject;
+		actionParams.activate = activate;
+		return action;
+	}
+
+	public static GameObject Box(string name, Vector3 position, Vector3 size)
+	{
+		GameObject box = new GameObject(name);
+		box.transform.position = position;
+		box.AddComponent<BoxCollider>().size = size;
+		return box;
+	}
+
+	public static EnemyScript Enemy(string id, Vector3 position)
+	{
+		GameObject gameObject = new GameObject(id);
+		gameObject.transform.position = position;
+		gameObject.AddComponent<CharacterController>();
+		EnemyScript enemy = gameObject.AddComponent<EnemyScript>();
+		enemy.id = id;
+		return enemy;
 	}
 
 	public void Dispose()
 	{
-		Console.SetOut(console);
+		System.Console.SetOut(console);
 		Input.touches = new Touch[0];
 		Engine.Reset();
 	}
