@@ -86,10 +86,15 @@ public class ActionsStarter {
 	private int nextAction;
 	
 	private bool skipped = false;
+	// A coroutine left from a skipped run stops once a new run starts.
+	private int run;
 	
 	public void Start(MonoBehaviour parent, IAction[] actions, ActionCallback finishCallback) {
 		
 		if(executing) { return; }
+		// A skip counts only for the run it ended.
+		skipped = false;
+		run++;
 		
 		this.parent = parent;
 		this.pauseParent = parent as IPause;
@@ -176,7 +181,7 @@ public class ActionsStarter {
 		
 		// The coroutine is needed while groups remain or a started action is still unfinished.
 		if(executing || !AllActionsFinished) {
-			parent.StartCoroutine(ExecuteActionsCoroutine());
+			parent.StartCoroutine(ExecuteActionsCoroutine(run));
 		}
 		else {
 			if(finishCallback != null) { finishCallback(); }
@@ -201,9 +206,9 @@ public class ActionsStarter {
 		}
 	}
 	
-	private IEnumerator ExecuteActionsCoroutine() {
+	private IEnumerator ExecuteActionsCoroutine(int myRun) {
 		
-		while(executing) {
+		while(executing && run == myRun) {
 			
 			if(Waiting) {
 				yield return null;
@@ -231,11 +236,11 @@ public class ActionsStarter {
 		
 		// After the last group has started, poll until every action finishes, so the callback
 		// fires only once.
-		while(!AllActionsFinished) {
+		while(run == myRun && !AllActionsFinished) {
 			yield return new WaitForSeconds(0.5f);
 		}
 		
-		if(finishCallback != null) { finishCallback(); }
+		if(run == myRun && finishCallback != null) { finishCallback(); }
 	}
 
 	#endregion
@@ -265,7 +270,7 @@ public class ActionsStarter {
 	
 	private bool AllActionsFinished {
 		get {
-			// After a skip, all actions count as finished whatever they report.
+			// After a skip, all actions of that run count as finished whatever they report.
 			if(skipped) {
 				return true;
 			}

@@ -2,8 +2,13 @@ using UnityEngine;
 
 public class BackButtonAction : MonoBehaviour, IPause{
 	
+	private bool backKeyHeld;
+	
 	private void FixedUpdate () {
-		if (Input.GetKey(KeyCode.Escape) || Input.GetKey(KeyCode.Menu)) {
+		// A press held over several fixed steps acts once.
+		bool wasHeld = backKeyHeld;
+		backKeyHeld = Input.GetKey(KeyCode.Escape) || Input.GetKey(KeyCode.Menu);
+		if (backKeyHeld && !wasHeld) {
 			// Pauses only when not yet paused and the pause button is enabled.
 			if ((!GameManager.Paused) && GameManager.Gameplay.gui.buttonPause.Enabled) {
 				GameManager.Gameplay.gui.Pause();

@@ -93,7 +93,7 @@ public class QuestStatue : Quest, IFollowTarget, IEnemyTarget, IBulletTarget {
 		get { return this == null || myTransform == null || currentHealth < 0; }
 	}	
 	public bool VisibleOrRendererDisabled {
-		get { return myRenderer.isVisible; }
+		get { return myRenderer.isVisible || !myRenderer.enabled; }
 	}
 	
 	// IBulletTarget

@@ -17,6 +17,7 @@ public class CoreTests
 		Input.SetKey(key, true);
 		Engine.Frame(0.02f);
 		Input.SetKey(key, false);
+		Engine.Frame(0.02f);
 	}
 
 	[Fact]
@@ -202,6 +203,12 @@ public class CoreTests
 			Press(KeyCode.Escape);
 			True(GameManager.Paused);
 			Null(menu.subPage);
+			Input.SetKey(KeyCode.Escape, true);
+			scene.Run(0.02f);
+			menu.subPage = "x";
+			scene.Run(0.1f);
+			Press(KeyCode.Escape);
+			Equal("x", menu.subPage);
 			GameManager.PauseGame(false);
 			scene.gameplay.gui.Enabled = false;
 			menu.subPage = "x";

@@ -142,6 +142,19 @@ public class TriggerTests
 			scene.Run(2);
 			False(shown.active);
 			True(renderer.enabled);
+			Probe last = NewProbe(1);
+			Trigger again = Zone(new Vector3(20, 0, 0), Scene.Act(0, NewProbe(0)), Scene.Act(4, last));
+			again.allowSkip = true;
+			again.oneShot = false;
+			Walk(scene, new Vector3(20, 0, 0));
+			Scene.Tap(skip.ButtonRect);
+			Walk(scene, Vector3.zero);
+			scene.Run(3);
+			Walk(scene, new Vector3(20, 0, 0));
+			float enteredAgain = Time.time;
+			scene.Run(4.5f);
+			Equal(enteredAgain + 4, last.runs[1], 1);
+			True(skip.Enabled);
 		}
 	}
 
