@@ -37,8 +37,7 @@ public partial class DifficultySetup
 	/// </summary>
 	public static float Get(DSFloat ds)
 	{
-        DifficultyLevel difficultyLevel = GameplayDifficulty;
-        switch(difficultyLevel)
+        switch(GameplayDifficulty)
         {
         case DifficultyLevel.Easy: return ds.easy;
         case DifficultyLevel.Hard: return ds.hard;

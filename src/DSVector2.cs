@@ -38,8 +38,7 @@ public partial class DifficultySetup
 	/// </summary>
 	public static Vector2 Get(DSVector2 ds)
 	{
-        DifficultyLevel difficultyLevel = GameplayDifficulty;
-        switch(difficultyLevel)
+        switch(GameplayDifficulty)
         {
         case DifficultyLevel.Easy: return ds.easy;
         case DifficultyLevel.Hard: return ds.hard;

@@ -51,9 +51,8 @@ public partial class DifficultySetup
 	
 	public static Vector3 Get(DSVector3 ds)
 	{
-        DifficultyLevel difficultyLevel = GameplayDifficulty;
         // Any level other than Easy or Hard falls back to normal.
-        switch(difficultyLevel)
+        switch(GameplayDifficulty)
         {
         case DifficultyLevel.Easy: return ds.easy;
         case DifficultyLevel.Hard: return ds.hard;

@@ -40,9 +40,9 @@ public class GUIItem : IGUIGameplayItem, IGUIPositionable
 #region IGUIPositionable
 	public GUIItem(GUIPositionType positionType, int screenX, int screenY, int screenWidth, int screenHeight, int textureX, int textureY, int textureWidth, int textureHeight)
 	{
-		this.screenRect = new Rect((float)screenX, (float)screenY, (float)screenWidth, (float)screenHeight);
-		this.textureCoord = new Vector2((float)textureX, (float)textureY);
-		this.customTextureSize = new Vector2((float)textureWidth, (float)textureHeight);
+		this.screenRect = new Rect(screenX, screenY, screenWidth, screenHeight);
+		this.textureCoord = new Vector2(textureX, textureY);
+		this.customTextureSize = new Vector2(textureWidth, textureHeight);
 		this.positionType = positionType;
 	}
 
