@@ -157,7 +157,7 @@ public class AnalogStick
 
         if(controller == null)
         {
-            Debug.Log("iPhoneAnalogStick.Stick.UpdateWithTouch: controller is null");
+            Debug.Log("AnalogStick.UpdateWithTouch: controller is null");
             return false;
         }
 

@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class GUIMovingItem {
 	/// <summary>
-	/// 动画属性
+	/// Slide time in seconds, in and out.
 	/// </summary>
 	public const float duration = 0.5f;
 

@@ -164,7 +164,7 @@ public class Trigger : MonoBehaviour, IPause, IItemsOwner<Action> {
 	}
 	#endregion
 
-	#region SCHEDULE
+	#region Activation
 	public RadarItemType radarIconType;
 	
 	public bool allowSkip;
